@@ -24,7 +24,7 @@ public class Mine : MonoBehaviour
     public float rayDistance = 10f;
     /// <summary>
     /// Set to 1 after an ore first drops to its medium or small model, so the swap and its particle
-    /// burst run once; reset when an ore breaks or the ray hits nothing.
+    /// burst run once; reset when an ore breaks, the ray hits nothing or it lands on another ore.
     /// </summary>
     int changedOre1, changedOre2;
     public bool pickaxeHit;
@@ -134,11 +134,16 @@ public class Mine : MonoBehaviour
                 // the next lines throw.
                 if (hit.collider.CompareTag("Ore"))
                 {
+                    if (ore != hit.collider.gameObject.GetComponent<Ore>())
+                    {
+                        changedOre1 = 0;
+                        changedOre2 = 0;
+                    }
                     ore = hit.collider.gameObject.GetComponent<Ore>();
 
                     // Pickaxe levels run 0 for grade 1 only, 1 for grade 2, 2 for grade 3; with
                     // too low a level the cantMine crosshair shows.
-                    if (ore.oreNumber == 1 && pickaxe.level <= 1)
+                    if (ore.oreNumber == 1 && pickaxe.level >= 0)
                     {
                         crossHair1.SetActive(false);
                         cantMineCrossHair.SetActive(false);
@@ -216,19 +221,16 @@ public class Mine : MonoBehaviour
 
                             // Model stage comes from the health share: with maxOreHealth 9, health
                             // 7 to 9 shows big, 4 to 6 medium, 1 to 3 small, 0 breaks.
-                            if (ore.currentOreHealth > 0.66 * ore.maxOreHealth)
+                            if (ore.currentOreHealth > ore.maxOreHealth * 2 / 3f)
                             {
                                 ore.bigOre.SetActive(true);
                                 ore.mediumOre.SetActive(false);
                                 ore.smallOre.SetActive(false);
                             }
-                            else if (ore.currentOreHealth <= 0.66 * ore.maxOreHealth)
+                            else if (ore.currentOreHealth <= ore.maxOreHealth * 2 / 3f)
                             {
-                                if (ore.currentOreHealth > 0.33 * ore.maxOreHealth)
+                                if (ore.currentOreHealth > ore.maxOreHealth / 3f)
                                 {
-                                    // changedOre1 and changedOre2 belong to this component, not to
-                                    // the ore, so a half-mined ore left for another keeps its
-                                    // flags set.
                                     if (changedOre1 == 0)
                                     {
                                         ore.bigOre.SetActive(false);
@@ -238,7 +240,7 @@ public class Mine : MonoBehaviour
                                     }
 
                                 }
-                                else if (ore.currentOreHealth <= 0.33 * ore.maxOreHealth && ore.currentOreHealth >= 1)
+                                else if (ore.currentOreHealth <= ore.maxOreHealth / 3f && ore.currentOreHealth >= 1)
                                 {
                                     if (changedOre2 == 0)
                                     {
