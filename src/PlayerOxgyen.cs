@@ -108,6 +108,13 @@ public class PlayerOxgyen : MonoBehaviour
         }
         else
         {
+            // Leaving the base mid-refill stops the recharge audio, so the next refill plays it again
+            if (isRecharging)
+            {
+                oxygenRechargeAudio.Stop();
+                isRecharging = false;
+            }
+
             oxgyenText.text = Mathf.RoundToInt(currentOxgyen).ToString();
             currentOxgyen -= 1 * Time.deltaTime;
 
