@@ -34,7 +34,6 @@ public class GameTests
 
     bool Spawned(string name) => Host.objects.Any(go => go.name == name);
 
-    // Job 1
     [Fact]
     public void MiningCountsEachHitAndTakesTheOreThroughItsStagesToTheBreak()
     {
@@ -54,7 +53,6 @@ public class GameTests
         Assert.DoesNotContain(ore.gameObject, Host.objects);
     }
 
-    // Job 2
     [Fact]
     public void CrosshairFollowsWhetherThePickaxeCanMineWhatIsAimedAt()
     {
@@ -68,7 +66,6 @@ public class GameTests
         Assert.True(scene.mine.crossHair1.activeSelf && !scene.mine.crossHair2.activeSelf);
     }
 
-    // Job 3
     [Fact]
     public void RoverAimedAtShowsThePromptAndEPicksItUp()
     {
@@ -79,7 +76,6 @@ public class GameTests
         Assert.False(Spawned("rover1"));
     }
 
-    // Job 4
     [Fact]
     public void RocketWithThreeRoversWinsTheGame()
     {
@@ -94,7 +90,6 @@ public class GameTests
         Assert.Equal(1000f, scene.playerOxgyen.currentOxgyen, 0.1f);
     }
 
-    // Job 5
     [Fact]
     public void NumberKeysFillOreCountsAndRovers()
     {
@@ -103,7 +98,6 @@ public class GameTests
         Assert.Equal(": 100", scene.mine.ore3Text.text);
     }
 
-    // Job 6
     [Fact]
     public void SensitivityChangeTurnsAtTheNewRateAndIsThereAtTheNextStart()
     {
@@ -115,7 +109,6 @@ public class GameTests
         Assert.Same(scene.ores[1], scene.mine.ore);
     }
 
-    // Job 7
     [Fact]
     public void CentipedeInRangeHurtsThePlayerAtItsRateUntilDeath()
     {
@@ -133,7 +126,6 @@ public class GameTests
         Assert.True(scene.playerOxgyen.respawnDelay > 2.9f);
     }
 
-    // Job 8
     [Fact]
     public void OxygenDrainsOutsideTheBaseRefillsInsideAndKillsAtZero()
     {
@@ -148,7 +140,6 @@ public class GameTests
         Assert.True(scene.playerOxgyen.playerDied && scene.playerOxgyen.deathPanel.activeSelf);
     }
 
-    // Job 9
     [Fact]
     public void RespawnWaitsOutTheDelayThenRestoresThePlayer()
     {
@@ -165,7 +156,6 @@ public class GameTests
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
     }
 
-    // Job 10
     [Fact]
     public void TankBoughtWithOreRaisesTheOxygenCapacity()
     {
@@ -176,7 +166,6 @@ public class GameTests
         Assert.Equal(": 80", scene.mine.ore2Text.text);
     }
 
-    // Job 11
     [Fact]
     public void SkyboxTurnsToNightAfterItsTime()
     {
